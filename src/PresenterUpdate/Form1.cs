@@ -54,6 +54,13 @@ namespace VelneRio.Planner.PresenterUpdate
                     progressBar1.Value = 0;
                     progressBar1.Visible = false;
 
+                    if (b.Cancelled || b.Error != null)
+                    {
+                        MessageBox.Show("Nedladdningen misslyckades");
+                        btnDownloadUpdate.Enabled = true;
+                        return;
+                    }
+
                     setlblInfoTextSafe("Tar bort filer");
                     DeleteFilesBefore();
 

@@ -73,27 +73,48 @@ namespace PresenterUpdate.Tests
             File.WriteAllText("rpPresenter.dll", "old dll");
             File.WriteAllText("settings.xml", "kept");
 
-            var form = new Form1();
-            var closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                    if (open != form)
-                        open.Close();
-            };
-            form.Shown += (s, e) =>
-            {
-                closer.Start();
-                ((Button)form.Controls["btnDownloadUpdate"]).PerformClick();
-            };
-            Application.Run(form);
-            closer.Dispose();
+            RunAndClick();
 
             Assert.False(File.Exists("old.dll"));
             Assert.Empty(Directory.GetFiles(folder, "*.zip"));
             Assert.Equal("new dll", File.ReadAllText("rpPresenter.dll"));
             Assert.Equal("extra", File.ReadAllText("extra.txt"));
             Assert.Equal("kept", File.ReadAllText("settings.xml"));
+        }
+
+        [Fact]
+        public void FailedDownloadKeepsTheDllsAndTheButton()
+        {
+            Serve("2.0.1");
+            Directory.SetCurrentDirectory(folder);
+            File.WriteAllText("old.dll", "old");
+
+            RunAndClick();
+
+            Assert.Equal("old", File.ReadAllText("old.dll"));
+        }
+
+        // Clicks the button, closes each message box, and the window once its button is enabled again
+        private static void RunAndClick()
+        {
+            var form = new Form1();
+            var button = (Button)form.Controls["btnDownloadUpdate"];
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                var others = Application.OpenForms.Cast<Form>().Where(open => open != form).ToList();
+                foreach (Form open in others)
+                    open.Close();
+                if (others.Count == 0 && button.Enabled)
+                    form.Close();
+            };
+            form.Shown += (s, e) =>
+            {
+                closer.Start();
+                button.PerformClick();
+            };
+            Application.Run(form);
+            closer.Dispose();
         }
 
         private static void AddEntry(ZipArchive zip, string name, string content)
