@@ -49,12 +49,12 @@ namespace VelneRio.Planner.PresenterUpdate
             using (var wc = new System.Net.WebClient())
             {
                 wc.DownloadProgressChanged += wc_DownloadProgressChanged;
-                wc.DownloadFileCompleted += (a, b) =>
+                wc.DownloadFileCompleted += (s, args) =>
                 {
                     progressBar1.Value = 0;
                     progressBar1.Visible = false;
 
-                    if (b.Cancelled || b.Error != null)
+                    if (args.Cancelled || args.Error != null)
                     {
                         MessageBox.Show("Nedladdningen misslyckades");
                         btnDownloadUpdate.Enabled = true;
