@@ -108,7 +108,7 @@ namespace VelneRio.Planner.PresenterUpdate
 
         private void UnzipFile(string file)
         {
-            using (ZipArchive zip = ZipFile.Open(@file, ZipArchiveMode.Read))
+            using (ZipArchive zip = ZipFile.Open(file, ZipArchiveMode.Read))
             {
                 foreach (ZipArchiveEntry entry in zip.Entries)
                 {
